@@ -13,7 +13,7 @@ internal class Program
     private static void Main(string[] args)
     {
         // A tall buffer keeps long log output scrollable.
-        Console.BufferHeight = 30000;
+        try { Console.BufferHeight = 30000; } catch (NotSupportedException) { }
         Console.OutputEncoding = Encoding.UTF8;
         Shared.writeLog("Starting downloader service", EventLogEntryType.Information, true);
         Shared.startDownloaderService();

@@ -72,7 +72,7 @@ class Program
         Version asmVer = Assembly.GetEntryAssembly().GetName().Version;
         Console.WriteLine("File Manager v" + asmVer.ToString());
         // A large buffer keeps long log output scrollable.
-        Console.BufferHeight = 30000;
+        try { Console.BufferHeight = 30000; } catch (NotSupportedException) { }
         // UTF-8 output lets log and file text outside the default code page display.
         Console.OutputEncoding = Encoding.UTF8;
 

@@ -29,7 +29,7 @@ namespace uhttpsharpdemo.Handlers
                 try
                 {
                     String remoteIP = context.RemoteEndPoint.ToString();
-                    blockRoot = (us == BrowserLib.Shared.rootUsername && !BrowserLib.Shared.isLocalIP(remoteIP)) || !BrowserLib.Shared.enableRoot;
+                    blockRoot = us == BrowserLib.Shared.rootUsername && (!BrowserLib.Shared.isLocalIP(remoteIP) || !BrowserLib.Shared.enableRoot);
                     if (blockRoot)
                     {
                         BrowserLib.Shared.writeLog("Blocking unauthorized root access from: " + remoteIP + ". Enable root = " + BrowserLib.Shared.enableRoot, EventLogEntryType.Warning);
@@ -111,7 +111,7 @@ namespace uhttpsharpdemo.Handlers
             if (token.Length > 0)
             {
                 DateTime cookieExpiry = DateTime.UtcNow.AddSeconds(BrowserLib.Shared.sessionExpirySeconds);
-                String TokenCookie = String.Format("token={0};expires={1};path=/;", token, cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss GMT"));
+                String TokenCookie = String.Format("token={0};expires={1};path=/;", token, cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'"));
                 responseHeaders.Add(new KeyValuePair<string, string>("Set-Cookie", TokenCookie));
             }
 

@@ -190,7 +190,7 @@ namespace uhttpsharpdemo.Handlers
                     {
                         String TokenCookie = "token=XXX;expires={0};path=/;";
                         DateTime cookieExpiry = DateTime.MinValue;
-                        String TokenCookieFormatted = String.Format(TokenCookie, (cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss GMT")));
+                        String TokenCookieFormatted = String.Format(TokenCookie, (cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'")));
                         headers.Add(new KeyValuePair<string, string>("Set-Cookie", TokenCookieFormatted));
                     }
                     // not found, just go back to login page
@@ -214,7 +214,7 @@ namespace uhttpsharpdemo.Handlers
             return TaskFactoryExtensions.GetCompleted(Task.Factory);
         }
 
-        private static bool isInsideFolder(String baseFolder, String path)
+        internal static bool isInsideFolder(String baseFolder, String path)
         {
             String baseFull = Path.GetFullPath(String.IsNullOrEmpty(baseFolder) ? @"\" : baseFolder);
             if (!baseFull.EndsWith(Path.DirectorySeparatorChar.ToString())) baseFull += Path.DirectorySeparatorChar;
