@@ -60,6 +60,13 @@ public sealed class ConfigApp : IDisposable
         }
     }
 
+    /// <summary>Dismisses message boxes until none has shown for two seconds.</summary>
+    public void DismissAllMessages()
+    {
+        DismissMessage();
+        while (Programs.WaitUntil(() => HasWindow(MessageTitle), 2)) Xdo("sleep 0.5 key Return");
+    }
+
     public void Click(int place)
     {
         Xdo("mousemove " + (_x + Places[place][0]) + " " + (_y + Places[place][1]) + " sleep 0.3 click 1 sleep 0.3");
@@ -160,8 +167,7 @@ public class ConfigAppJobs
             foreach (int button in new[] { ConfigApp.StopService, ConfigApp.StartService })
             {
                 app.Click(button);
-                app.DismissMessage(); // the exception's message
-                app.DismissMessage(); // the status refresh
+                app.DismissAllMessages(); // the exception's message, then the status refresh
             }
             Assert.True(app.HasWindow("File Browser Service Configuration v1.0.0$"));
         }
