@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -194,7 +193,7 @@ namespace BrowserLib
             writeLog("Request from " + context.RemoteEndPoint + ": " + context.Request.Uri.OriginalString, EventLogEntryType.Information);
         }
 
-        /// <summary>True when the address (with or without its port) is one of this machine's.</summary>
+        /// <summary>True when the address (with or without its port) is this machine's loopback address.</summary>
         public static bool isLocalIP(String remoteIP)
         {
             String host = remoteIP;
@@ -205,7 +204,7 @@ namespace BrowserLib
                 if (!IPAddress.TryParse(host, out address)) return false;
             }
             if (address.IsIPv4MappedToIPv6) address = address.MapToIPv4();
-            return IPAddress.IsLoopback(address) || Dns.GetHostAddresses(Dns.GetHostName()).Contains(address);
+            return IPAddress.IsLoopback(address);
         }
 
         public static String getUrlEncode(String text)
