@@ -67,14 +67,14 @@ public static class Programs
     }
 
     /// <summary>Runs a command to its end and returns what it printed.</summary>
-    public static string Run(string file, string args, string workDir = null)
+    public static string Run(string file, string args, string workDir = null, bool check = true)
     {
         var info = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = workDir ?? Root };
         using (Process p = Process.Start(info))
         {
             string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
             p.WaitForExit();
-            Assert.True(p.ExitCode == 0, file + " " + args + " failed: " + output);
+            Assert.True(!check || p.ExitCode == 0, file + " " + args + " failed: " + output);
             return output;
         }
     }
@@ -113,7 +113,7 @@ public sealed class MonoService : IDisposable
     public void Dispose()
     {
         if (!File.Exists(_lockFile)) return;
-        Programs.Run("kill", File.ReadAllText(_lockFile).Trim());
+        Programs.Run("kill", File.ReadAllText(_lockFile).Trim(), check: false);
         Programs.WaitUntil(() => !File.Exists(_lockFile), 20);
     }
 }
@@ -159,7 +159,7 @@ public sealed class ConsoleSession : IDisposable
 
     public void Dispose()
     {
-        if (!_process.HasExited) Programs.Run("pkill", "-KILL -P " + _process.Id + " -f .");
+        if (!_process.HasExited) Programs.Run("pkill", "-KILL -P " + _process.Id, check: false);
         _process.WaitForExit(5000);
     }
 }
