@@ -26,15 +26,17 @@ public class DownloaderJobs
     public void D1_test_app_downloads_new_files_until_a_key_is_pressed()
     {
         Configure("SFTPDownloaderTestApp.exe");
+        string large = new string('2', 2000000);
         using (var app = new ConsoleSession(_bin, "SFTPDownloaderTestApp.exe"))
         {
             app.WaitFor("Downloaded " + _remote + "/one.txt");
-            File.WriteAllText(Path.Combine(_remote, "two.txt"), "second");
+            File.WriteAllText(_remote + ".two", large); // moved in whole, so that no pass sees it half written
+            File.Move(_remote + ".two", Path.Combine(_remote, "two.txt"));
             app.WaitFor("Downloaded " + _remote + "/two.txt");
             app.Send("x");
             app.WaitFor("Done. Press ENTER to quit.");
         }
-        Assert.Equal("second", File.ReadAllText(Path.Combine(_local, "two.txt")));
+        Assert.Equal(large, File.ReadAllText(Path.Combine(_local, "two.txt")));
     }
 
     [Fact]
