@@ -25,6 +25,8 @@ public class TestAppJobs
             app.Send("x");
             app.WaitFor("Enter an option (1-9): ");
             Assert.False(Programs.PortOpen(18080));
+            app.Send("6\n"); // the key that stopped the server is not part of this entry
+            app.WaitFor("Test passed.");
         }
     }
 

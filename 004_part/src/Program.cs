@@ -27,6 +27,7 @@ class Program
         {
             System.Threading.Thread.Sleep(500);
         }
+        System.Console.ReadKey(true);
         Shared.writeLog("Stopping SFTP browser service", EventLogEntryType.Information, true);
         Shared.stopBrowserService();
     }
