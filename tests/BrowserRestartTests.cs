@@ -70,10 +70,11 @@ public class BrowserRestartJobs
         using (BrowserService.Start(bin))
         {
             string token = Web.Login("root", Programs.RootPassword);
-            Assert.Contains("is currently being decrypted", Web.Get("/content/./a.wav?token=" + token).Body());
+            string page = Web.Get("/content/./a.wav?token=" + token).Body();
+            Assert.Contains("is currently being decrypted", page);
             Assert.Equal("encrypted", File.ReadAllText(Path.Combine(dir, "queue", "a.wav")));
             File.WriteAllText(Path.Combine(dir, "done", "a.wav"), "plain");
-            Assert.Equal("plain", Web.Get("/content/./a.wav?token=" + token).Body());
+            Assert.Equal("plain", Web.Get(System.Text.RegularExpressions.Regex.Match(page, "href='([^']+)'>Refresh").Groups[1].Value).Body());
             File.WriteAllText(Path.Combine(dir, "failed", "b.wav"), "");
             Assert.Contains("cannot be decrypted", Web.Get("/content/./b.wav?token=" + token).Body());
         }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using uhttpsharp;
 using uhttpsharpdemo.Handlers;
@@ -20,6 +21,9 @@ public sealed class BrowserService : IDisposable
         File.WriteAllText(Path.Combine(Dir, "files", "a.txt"), "hello");
         Directory.CreateDirectory(Path.Combine(Dir, "files", "sub"));
         File.WriteAllText(Path.Combine(Dir, "files", "sub", "b c.txt"), "world");
+        File.WriteAllText(Path.Combine(Dir, "files", "sub", "café & co+1.txt"), "escaped");
+        Directory.CreateDirectory(Path.Combine(Dir, "files", "sub", "deep dir"));
+        File.WriteAllText(Path.Combine(Dir, "files", "sub", "deep dir", "notes.txt"), "nested");
         File.WriteAllText(Path.Combine(Dir, "secret.txt"), "outside");
         _service = Start(Dir);
     }
@@ -95,6 +99,10 @@ public class BrowserServiceJobs : IClassFixture<BrowserService>
         Assert.Equal("hello", download.Body());
         Assert.Equal("inline; filename=\"a.txt\"", string.Join("", download.Content.Headers.GetValues("Content-Disposition")));
         Assert.Equal("world", Web.Get("/content/sub/b+c.txt?token=" + token).Body());
+        string nested = Web.Get("/auth?us=root&pa=" + Programs.RootPassword + "&f=notes.txt&d=sub%2Fdeep+dir").Body();
+        Assert.Equal("nested", Web.Get(Regex.Match(nested, "URL=([^']+)'").Groups[1].Value).Body());
+        string list = Web.Get("/list?token=" + token + "&d=sub").Body();
+        Assert.Equal("escaped", Web.Get(Regex.Match(list, "href='(/content/sub/caf[^']+)'").Groups[1].Value).Body());
         Assert.DoesNotContain("outside", RawGet("/content/../secret.txt?token=" + token));
         Assert.Contains("URL=/login", Web.Get("/content/./missing.txt?token=" + token).Body());
 

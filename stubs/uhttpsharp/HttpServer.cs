@@ -127,7 +127,7 @@ namespace uhttpsharp
                     query.Values[HttpUtility.UrlDecode(nameValue[0])] = nameValue.Length > 1 ? HttpUtility.UrlDecode(nameValue[1]) : "";
                 }
             }
-            HttpRequest request = new HttpRequest { Method = parts[0], Uri = new Uri(parts[1], UriKind.Relative), Headers = headers, QueryString = query };
+            HttpRequest request = new HttpRequest { Method = parts[0], Uri = new Uri(start >= 0 ? parts[1].Substring(0, start) : parts[1], UriKind.Relative), Headers = headers, QueryString = query };
             return new HttpContext { Request = request, RemoteEndPoint = remoteEndPoint };
         }
 

@@ -74,9 +74,9 @@ namespace uhttpsharpdemo.Handlers
             {
                 BrowserLib.Shared.writeLog("Error parsing URL: " + ex1.ToString(), EventLogEntryType.Warning);
             }
-            // decode the + back to space
-            directory = directory.Replace("+", " ");
-            file = file.Replace("+", " ");
+            // URL-decode the folder and file names (+ back to space, %xx escapes)
+            directory = System.Web.HttpUtility.UrlDecode(directory);
+            file = System.Web.HttpUtility.UrlDecode(file);
             if (directory.Length > 0 && file.Length > 0)
             {
                 try
