@@ -57,7 +57,7 @@ namespace uhttpsharp
 
         public Task Handle(IHttpContext context, Func<Task> next)
         {
-            string path = context.Request.Uri.OriginalString.Split('?')[0].TrimStart('/');
+            string path = context.Request.Uri.OriginalString.TrimStart('/');
             IHttpRequestHandler handler;
             return _handlers.TryGetValue(path.Split('/')[0], out handler) ? handler.Handle(context, next) : next();
         }
