@@ -130,6 +130,7 @@ public class BrowserServiceJobs : IClassFixture<BrowserService>
         Assert.Contains("name='download' checked", edit);
         Assert.Contains("value='Change Password'", Web.Get("/add?us=editme&pwd=1&token=" + Web.Login("editme", "pw")).Body());
         Assert.Contains("URL=login", Web.Get("/add?token=nothing").Body());
+        Assert.Contains("value='o&#39;neil'", Web.Get("/add?pwd=1&us=o'neil").Body());
     }
 
     [Fact]
@@ -169,7 +170,7 @@ public class BrowserServiceJobs : IClassFixture<BrowserService>
             var response = Web.Get("/boom", port: 18090);
             Console.SetOut(console);
             Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
-            Assert.Contains("Error while handling your request. System.InvalidOperationException: broken", response.Body());
+            Assert.Equal("Error while handling your request.", response.Body());
         }
         Assert.Contains("request /boom took", log.ToString());
     }

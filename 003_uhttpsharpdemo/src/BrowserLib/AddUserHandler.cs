@@ -126,7 +126,7 @@ namespace BrowserLib
                     buffer = buffer.Replace("###browseen3###", browseDisplay3);
                     buffer = buffer.Replace("###title###", initialTitle);
                     buffer = buffer.Replace("###userOpt###", updateDisplayStyle);
-                    buffer = buffer.Replace("###username###", username);
+                    buffer = buffer.Replace("###username###", System.Web.HttpUtility.HtmlEncode(username));
                     buffer = buffer.Replace("###browse###", browseChecked);
                     buffer = buffer.Replace("###download###", downloadChecked);
                     buffer = buffer.Replace("###manage###", manageChecked);

@@ -111,7 +111,7 @@ namespace uhttpsharpdemo.Handlers
             if (token.Length > 0)
             {
                 DateTime cookieExpiry = DateTime.UtcNow.AddSeconds(BrowserLib.Shared.sessionExpirySeconds);
-                String TokenCookie = String.Format("token={0};expires={1};path=/;", token, cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'"));
+                String TokenCookie = String.Format("token={0};expires={1};path=/;", token, cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'", System.Globalization.CultureInfo.InvariantCulture));
                 responseHeaders.Add(new KeyValuePair<string, string>("Set-Cookie", TokenCookie));
             }
 

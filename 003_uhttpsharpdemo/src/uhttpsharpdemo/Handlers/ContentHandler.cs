@@ -156,7 +156,7 @@ namespace uhttpsharpdemo.Handlers
                                     BrowserLib.Shared.writeLog("Sending file to decryption queue: " + fileToDecryptPath, EventLogEntryType.Information);
                                     File.Copy(localFilePath, fileToDecryptPath);
                                 }
-                                fileErrorHTML = string.Format("The file <b>" + file + "</b> is currently being decrypted. Please try to download again in a few minutes.&nbsp;&nbsp;<a href='{0}?token={1}'>Refresh</a><br/>", context.Request.Uri, token);
+                                fileErrorHTML = string.Format("The file <b>{2}</b> is currently being decrypted. Please try to download again in a few minutes.&nbsp;&nbsp;<a href='{0}?token={1}'>Refresh</a><br/>", context.Request.Uri, token, file);
                             }
                         }
 
@@ -178,7 +178,7 @@ namespace uhttpsharpdemo.Handlers
                     catch (System.Exception ex1)
                     {
                         BrowserLib.Shared.writeLog("Error with " + localFilePath + " - " + ex1.ToString(), EventLogEntryType.Warning);
-                        String body = "Error processing file <b>" + file + "</b>. " + ex1.ToString();
+                        String body = "Error processing file <b>" + file + "</b>.";
                         String buffer = getPageTemplate("An error occurred", body, links, "");
                         context.Response = new HttpResponse(HttpResponseCode.Ok, buffer, true);
                     }
@@ -190,7 +190,7 @@ namespace uhttpsharpdemo.Handlers
                     {
                         String TokenCookie = "token=XXX;expires={0};path=/;";
                         DateTime cookieExpiry = DateTime.MinValue;
-                        String TokenCookieFormatted = String.Format(TokenCookie, (cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'")));
+                        String TokenCookieFormatted = String.Format(TokenCookie, (cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'", System.Globalization.CultureInfo.InvariantCulture)));
                         headers.Add(new KeyValuePair<string, string>("Set-Cookie", TokenCookieFormatted));
                     }
                     // not found, just go back to login page

@@ -18,7 +18,7 @@ namespace uhttpsharpdemo.Handlers
             }
             catch (System.Exception e)
             {
-                context.Response = new HttpResponse(HttpResponseCode.InternalServerError, "Error while handling your request. " + e, false);
+                context.Response = new HttpResponse(HttpResponseCode.InternalServerError, "Error while handling your request.", false);
             }
         }
     }

@@ -38,7 +38,7 @@ namespace uhttpsharpdemo.Handlers
             List<KeyValuePair<string, string>> responseHeaders = new List<KeyValuePair<string, string>>();
             String TokenCookie = "token=XXX;expires={0};path=/;";
             DateTime cookieExpiry = DateTime.MinValue;
-            String TokenCookieFormatted = String.Format(TokenCookie, (cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'")));
+            String TokenCookieFormatted = String.Format(TokenCookie, (cookieExpiry.ToString("dd-MMM-yyyy HH:mm:ss 'GMT'", System.Globalization.CultureInfo.InvariantCulture)));
             responseHeaders.Add(new KeyValuePair<string, string>("Set-Cookie", TokenCookieFormatted));
 
             context.Response = new HttpResponse(HttpResponseCode.Ok, buffer, responseHeaders, true);
