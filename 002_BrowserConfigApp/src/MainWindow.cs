@@ -367,8 +367,8 @@ namespace BrowserConfigApp {
                         try {
                             Cursor.Current = Cursors.WaitCursor;
                             sc.Start();
-                            // This waits without a timeout until the service reports Running.
-                            sc.WaitForStatus(ServiceControllerStatus.Running);
+                            // This waits up to 30 s for the service to report Running.
+                            sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                             Cursor.Current = Cursors.Default;
                             statusResult = Properties.Resources.msgServiceStartOK;
                         }

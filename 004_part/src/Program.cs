@@ -299,8 +299,8 @@ class Program
                         {
                             Console.WriteLine("Starting FileBrowser Windows service ...");
                             sc.Start();
-                            // With no timeout, this waits until the service reports Running.
-                            sc.WaitForStatus(ServiceControllerStatus.Running);
+                            // This waits up to 30 s for the service to report Running.
+                            sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                             Console.WriteLine("Finished starting FileBrowser Windows service");
                         }
                         catch (Exception ex)
