@@ -452,6 +452,7 @@ namespace BrowserConfigApp {
                         Cursor.Current = Cursors.Default;
                         MessageBox.Show(Properties.Resources.msgNoLogFound, Properties.Resources.txtAppName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
+                    svcLog.Dispose();
                 } else {
                     // Reached when the config load never set the event log source.
                     MessageBox.Show(Properties.Resources.msgSvcCfgNotLoaded, Properties.Resources.txtAppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
