@@ -16,7 +16,7 @@ namespace uhttpsharpdemo.Handlers
             {
                 context.Response = new HttpResponse(e.ResponseCode, "Error while handling your request. " + e.Message, false);
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 context.Response = new HttpResponse(HttpResponseCode.InternalServerError, "Error while handling your request.", false);
             }
