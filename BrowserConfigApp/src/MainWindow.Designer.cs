@@ -644,7 +644,7 @@ namespace BrowserConfigApp {
             this.btnMoveItDoneFolder.TabIndex = 12;
             this.btnMoveItDoneFolder.Text = "Browse";
             this.btnMoveItDoneFolder.UseVisualStyleBackColor = true;
-            this.btnMoveItDoneFolder.Click += new System.EventHandler(this.btnMoveItDoneFoldert_Click);
+            this.btnMoveItDoneFolder.Click += new System.EventHandler(this.btnMoveItDoneFolder_Click);
             // 
             // txtMoveItDoneFolder
             // 

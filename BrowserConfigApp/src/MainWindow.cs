@@ -128,7 +128,7 @@ namespace BrowserConfigApp {
             }
         }
 
-        private void btnMoveItDoneFoldert_Click(object sender, EventArgs e) {
+        private void btnMoveItDoneFolder_Click(object sender, EventArgs e) {
             folderBrowserDialog1.Description = lblDoneFolder.Text;
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK) {
                 txtMoveItDoneFolder.Text = folderBrowserDialog1.SelectedPath;
