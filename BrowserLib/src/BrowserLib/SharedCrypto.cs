@@ -67,7 +67,7 @@ namespace BrowserLib
         }
 
         /// <summary>Where ContentHandler writes the decrypted copy of a file that it sends.</summary>
-        public static String getPGPEcryptedFileName(String file)
+        public static String getPGPDecryptedFileName(String file)
         {
             return Path.Combine(Path.GetTempPath(), "decrypted_" + Path.GetFileName(file));
         }

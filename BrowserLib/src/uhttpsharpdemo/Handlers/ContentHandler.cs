@@ -127,7 +127,7 @@ namespace uhttpsharpdemo.Handlers
                         }
                         else if (BrowserLib.Shared.decryptionMode == BrowserLib.Shared.FileEncryptionMode.PGPEncryption)
                         {
-                            String newFileName = BrowserLib.Shared.getPGPEcryptedFileName(file);
+                            String newFileName = BrowserLib.Shared.getPGPDecryptedFileName(file);
                             if (File.Exists(newFileName)) File.Delete(newFileName);
                             BrowserLib.Shared.writeLog("Decrypting via via PGP. Old file: " + localFilePath + ". New file: " + newFileName, EventLogEntryType.Information);
                             BrowserLib.Shared.PGPDecrypt(localFilePath, BrowserLib.Shared.pgpPrivateKeyPath, BrowserLib.Shared.pgpPassPhrase, newFileName);
