@@ -31,7 +31,6 @@ namespace BrowserLib
 
             String username = "";
             String browseChecked = "";
-            String browseDisplayStyle = "";
             String updateDisplayStyle = "";
 
             String manageChecked = "";
