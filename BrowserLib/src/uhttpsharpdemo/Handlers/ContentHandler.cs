@@ -56,7 +56,7 @@ namespace uhttpsharpdemo.Handlers
                     if (rindex == index) // /content/temp.bla => URL - directory " + "temp.bla => file
                     {
                         file = url.Substring(rindex + 1).Trim();
-                        directory = ".";   // root dir
+                        directory = BrowserLib.Shared.emptyDirNotation;   // root dir
                     }
                     else // /content/temp/url.wav => directory = temp, file = url.wav
                     {
@@ -99,7 +99,7 @@ namespace uhttpsharpdemo.Handlers
                         Regex rgx = new Regex("[^a-zA-Z0-9 -]"); // SANITISE DIR NAME
                         directory = rgx.Replace(directory, "");
                         directory = directory.Trim();
-                        if (directory == "") directory = ".";
+                        if (directory == "") directory = BrowserLib.Shared.emptyDirNotation;
 
                         validFilePath = isInsideFolder(BrowserLib.Shared.browserLocalFolderPath, localFilePath) && File.Exists(localFilePath);
                     }
