@@ -325,7 +325,7 @@ class Program
             Console.WriteLine("Error: " + ex.ToString());
         }
 
-        Console.WriteLine("Done. Press ENTER to quit.", EventLogEntryType.Information, true);
+        Console.WriteLine("Done. Press ENTER to quit.");
         Console.ReadLine();
     }
 
