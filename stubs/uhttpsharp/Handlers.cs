@@ -22,7 +22,7 @@ namespace uhttpsharp
     public class HttpRequest
     {
         public string Method { get; internal set; }
-        /// <summary>The request target as sent, such as /content/dir/file.wav?token=...</summary>
+        /// <summary>The path of the request target, without its query: /content/dir/file.wav</summary>
         public Uri Uri { get; internal set; }
         public IHttpHeaders Headers { get; internal set; }
         public IHttpHeaders QueryString { get; internal set; }
