@@ -43,7 +43,7 @@ namespace BrowserWinSvc
 
         private void InitializeComponent()
         {
-            this.ServiceName = "FileBrowserService";
+            this.ServiceName = BrowserLib.Shared.winSvcName;
         }
     }
 }
